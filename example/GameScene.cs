@@ -4,14 +4,14 @@ using UnityEngine.UI;
 
 public class GameScene
 {
-    public GameObject GameController, Hero, Camera, RepairManager, Prefab, HitEffect;
+    public GameObject Hero, Camera, RepairManager, HitEffect;
     public Text Prompt;
     public Image Style;
     public AudioSource Shing, Jump, LetsGo, Coup, Allright;
 
     public GameScene()
     {
-        GameController = new GameObject("GameController", "GameController");
+        GameObject gameController = new GameObject("GameController", "GameController");
         GameObject ui = new GameObject("UIManager");
         Camera = new GameObject("Main Camera", "MainCamera");
         Hero = new GameObject("Hero", "Player");
@@ -56,22 +56,21 @@ public class GameScene
         repair.Coup = Coup = Sound("Coup");
         repair.Allright = Allright = Sound("Allright");
 
-        Prefab = Item();
-        spawner.AddComponent<ObjectSpawner>().Object = Prefab;
+        spawner.AddComponent<ObjectSpawner>().Object = Item();
 
-        EntireGameManager manager = GameController.AddComponent<EntireGameManager>();
+        EntireGameManager manager = gameController.AddComponent<EntireGameManager>();
         manager.Player = Hero;
         manager.UIManager = ui;
         manager.Camera = Camera;
         manager.RepairManager = RepairManager;
 
-        Engine.Load(GameController, ui, Camera, Hero, spawner, RepairManager, HitEffect, prompt, style,
+        Engine.Load(gameController, ui, Camera, Hero, spawner, RepairManager, HitEffect, prompt, style,
             cameraStart.gameObject, cameraEnd.gameObject, heroStart.gameObject, heroEnd.gameObject,
             objectStart.gameObject, objectTarget.gameObject, Shing.gameObject, Jump.gameObject, LetsGo.gameObject,
             Coup.gameObject, Allright.gameObject, Item());
     }
 
-    // The item: off until the timeline turns it on, with two parts to hammer into two slots.
+    // The item, as the prefab and as the copy that stands in the scene at load: off until the timeline turns it on, with two parts to hammer into two slots.
     static GameObject Item()
     {
         GameObject item = new GameObject("Item", "Object");

@@ -222,7 +222,8 @@ namespace UnityEngine
 
         static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g);
 
-        static List<MonoBehaviour> Scripts() => Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Scripts(IEnumerable<GameObject> objects) =>
+            objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         // Makes these objects the scene, as Unity loads one: Awake (and OnEnable) for each, before any Start.
         public static void Load(params GameObject[] scene)
@@ -232,13 +233,13 @@ namespace UnityEngine
             Time.time = 0;
             Input.Clear();
             roots.AddRange(scene);
-            Scripts().ForEach(s => s.Wake());
+            Scripts(Objects()).ForEach(s => s.Wake());
         }
 
         internal static void Add(GameObject g)
         {
             roots.Add(g);
-            Tree(g).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().ForEach(s => s.Wake());
+            Scripts(Tree(g)).ForEach(s => s.Wake());
         }
 
         public static void Step(float deltaTime)
@@ -246,12 +247,12 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Input.Next();
-            foreach (MonoBehaviour script in Scripts().Where(s => s.enabled && !s.started))
+            foreach (MonoBehaviour script in Scripts(Objects()).Where(s => s.enabled && !s.started))
             {
                 script.started = true;
                 Run(script, "Start");
             }
-            foreach (MonoBehaviour script in Scripts().Where(s => s.enabled && s.started))
+            foreach (MonoBehaviour script in Scripts(Objects()).Where(s => s.enabled && s.started))
                 Run(script, "Update");
             foreach (GameObject g in destroyed)
             {
