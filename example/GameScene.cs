@@ -70,7 +70,8 @@ public class GameScene
             Coup.gameObject, Allright.gameObject, Item());
     }
 
-    // The item, as the prefab and as the copy that stands in the scene at load: off until the timeline turns it on, with two parts to hammer into two slots.
+    // The item, as the prefab and as the copy that stands in the scene at load: off until the timeline
+    // turns it on, with two parts to hammer into two slots.
     static GameObject Item()
     {
         GameObject item = new GameObject("Item", "Object");
