@@ -40,12 +40,12 @@ public class MoveObjects : MonoBehaviour
         }
 
         // Height 30 ends the turn; TurnEnd runs before Spawn so the new item gets fresh flags,
-        // then this one is destroyed.
+        // then this one is destroyed at once, so that no script finds it later in this frame.
         if (gameObject.transform.position.y >= 30)
         {
             GameManager.GetComponent<EntireGameManager>().TurnEnd();
             Spawner.GetComponent<ObjectSpawner>().Spawn();
-            Destroy(gameObject);
+            DestroyImmediate(gameObject);
         }
 
         // Once MoveUp has been called, the slide Lerp stops so it no longer pulls the item back to

@@ -114,8 +114,8 @@ public class Repair : MonoBehaviour
 
 
         // On release the next expected letter becomes mustWrite[hitNbr]; hitNbr stays below life
-        // because it resets to 0 when it reaches life.
-        if (Input.GetKeyUp(input))
+        // because it resets to 0 when it reaches life. Only while a row is drawn (doonce3 false).
+        if (!doonce3 && Input.GetKeyUp(input))
         {
             HitEffect.GetComponent<MeshRenderer>().enabled = false;
             input = mustWrite[hitNbr];

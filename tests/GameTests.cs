@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,6 +9,10 @@ public class GameTests
 {
     const float Frame = 0.05f;
     readonly GameScene scene = new GameScene();
+    // What the engine logs of the scripts' exceptions.
+    readonly StringWriter errors = new StringWriter();
+
+    public GameTests() => Console.SetError(errors);
 
     static void Run(float seconds)
     {
@@ -37,6 +43,7 @@ public class GameTests
     public void StartUpTimelineEnablesUiThenTravelThenShake()
     {
         Run(1.9f);
+        Assert.Equal("", errors.ToString());
         Assert.False(scene.Style.enabled);
         Assert.Equal(0, scene.Shing.plays);
         Assert.False(scene.Hero.GetComponent<MovePlayer>().enabled);
@@ -113,6 +120,7 @@ public class GameTests
     public void LastPartLiftsTheItemAndItsTurnEndBringsANewItemAndRow()
     {
         Run(8);
+        string first = Repair.mustWrite[0];
         TypeRow();
         TypeRow();
         Assert.Equal(1, scene.Allright.plays);
@@ -133,6 +141,9 @@ public class GameTests
         Assert.Equal(new Vector3(10, 10, 0), Item().transform.position);
         Assert.Empty(Repair.mustWrite);
         Assert.False(scene.Hero.GetComponent<MovePlayer>().enabled);
+        // The old row's first letter, typed before the new row is drawn, throws nothing.
+        Type(first);
+        Assert.Equal("", errors.ToString());
 
         Run(1.2f);
         Assert.Equal(2, scene.LetsGo.plays);

@@ -80,8 +80,11 @@ namespace UnityEngine
             up.Clear();
         }
 
-        public static bool GetKeyDown(string key) => down.Contains(key);
-        public static bool GetKeyUp(string key) => up.Contains(key);
+        public static bool GetKeyDown(string key) => down.Contains(Known(key));
+        public static bool GetKeyUp(string key) => up.Contains(Known(key));
+
+        // As in Unity, asking for a key with no name throws.
+        static string Known(string key) => string.IsNullOrEmpty(key) ? throw new ArgumentException($"Input Key named: {key} is unknown") : key;
     }
 
     public class GameObject
@@ -198,7 +201,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(GameObject target) => Engine.destroyed.Add(target);
+        public static void DestroyImmediate(GameObject target) => Engine.Remove(target);
     }
 
     public class AudioSource : Behaviour
@@ -216,7 +219,6 @@ namespace UnityEngine
     public static class Engine
     {
         static readonly List<GameObject> roots = new List<GameObject>();
-        internal static readonly List<GameObject> destroyed = new List<GameObject>();
 
         internal static IEnumerable<GameObject> Objects() => roots.SelectMany(Tree);
 
@@ -229,7 +231,6 @@ namespace UnityEngine
         public static void Load(params GameObject[] scene)
         {
             roots.Clear();
-            destroyed.Clear();
             Time.time = 0;
             Input.Clear();
             roots.AddRange(scene);
@@ -254,12 +255,12 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour script in Scripts(Objects()).Where(s => s.enabled && s.started))
                 Run(script, "Update");
-            foreach (GameObject g in destroyed)
-            {
-                roots.Remove(g);
-                g.transform.parent?.children.Remove(g.transform);
-            }
-            destroyed.Clear();
+        }
+
+        internal static void Remove(GameObject g)
+        {
+            roots.Remove(g);
+            g.transform.parent?.children.Remove(g.transform);
         }
 
         // As in Unity, a script's exception is logged and the frame goes on.
