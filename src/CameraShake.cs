@@ -24,7 +24,7 @@ public class CameraShake : MonoBehaviour
 	{
 		// The rest position comes from endMarker, so shaking always jitters around that marker
 		// rather than the camera's position when enabled.
-		originalPos = ( endMarker).transform.position;
+		originalPos = endMarker.transform.position;
 	}
 
     void Update()
